@@ -9,11 +9,13 @@ public class MenuTests
 {
     static mainMenuSript Menu(bool withServices = true)
     {
-        Host.Make("saveDataObj").AddComponent<saveDataObj>();
         if (withServices)
         {
-            Host.Make("googlePlayServices").AddComponent<googlePlayServices>();
-            Host.Make("admob").AddComponent<admobMy>();
+            Host.Services();
+        }
+        else
+        {
+            Host.Make("saveDataObj").AddComponent<saveDataObj>();
         }
         mainMenuSript menu = Host.Make("menu").AddComponent<mainMenuSript>();
         menu.m_continueButton = Button("Continue");
