@@ -169,9 +169,7 @@ public class BruhaZombie : EnemyZombie
     private void RangeAtack()
     {
          Debug.Log("RangeAtack !!!");
-        // Fires while indexOfBullets + 1 is below the length, so the last spawn point is never
-        // used; with 4 points, only 3 bullets are fired.
-        if(m_witchBullets != null && m_witchBullets.Length > indexOfBullets +1)
+        if(m_witchBullets != null && m_witchBullets.Length > indexOfBullets)
         {
             
             int dd = indexOfBullets;

@@ -338,7 +338,7 @@ namespace UnityEngine
             List<T> list = new List<T>();
             for (Transform t = transform; t != null; t = t.m_parent)
             {
-                if (t.gameObject.activeInHierarchy)
+                if (t == transform || t.gameObject.activeInHierarchy)
                 {
                     list.AddRange(t.gameObject.GetComponents<T>());
                 }
@@ -354,10 +354,13 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            List<T> list = new List<T>();
-            foreach (GameObject member in Tree(false))
+            List<T> list = GetComponents<T>();
+            foreach (Transform child in transform.m_children)
             {
-                list.AddRange(member.GetComponents<T>());
+                foreach (GameObject member in child.gameObject.Tree(false))
+                {
+                    list.AddRange(member.GetComponents<T>());
+                }
             }
             return list.ToArray();
         }
