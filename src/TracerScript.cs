@@ -37,7 +37,7 @@ public class TracerScript : MonoBehaviour {
             gameObject.SetActive(false);
         }
 
-        if (other.tag == "Enemy")
+        if (other.tag == "enemy")
         {
             Debug.Log("Enemy");
             

@@ -402,11 +402,25 @@ namespace UnityEngine
             return list;
         }
 
+        /// <summary>
+        /// On activation: Awake and OnEnable the first time, OnEnable after.
+        /// </summary>
         internal void Awaken()
         {
             foreach (Component component in m_components.ToArray())
             {
-                if (!component.m_destroyed && activeInHierarchy)
+                if (component.m_destroyed || !activeInHierarchy)
+                {
+                    continue;
+                }
+                if (component.m_awoken)
+                {
+                    if (component is Behaviour behaviour && behaviour.enabled)
+                    {
+                        Engine.Send(component, "OnEnable");
+                    }
+                }
+                else
                 {
                     component.Awaken();
                 }
