@@ -22,6 +22,7 @@ static class Program
 
     static int Main()
     {
+        UnityEngine.Random.InitState(1);
         Engine.Scenes["mainMenu"] = MainMenu;
         Engine.Scenes["level"] = () => Level(1);
         for (int number = 2; number <= 4; number++)

@@ -9,28 +9,4 @@ public class g36Gun : weaponGun
     {
         m_weaponModel = 2;
     }
-
-    public void audioReloadStart()
-    {
-        if (m_bulletManager != null)
-        {
-            m_bulletManager.audioRifleReloadStart(m_audioSource);
-        }
-    }
-
-    public void audioReloadMiddle()
-    {
-        if (m_bulletManager != null)
-        {
-            m_bulletManager.audioRifleReloadMidle(m_audioSource);
-        }
-    }
-
-    public void audioReloadEnd()
-    {
-        if (m_bulletManager != null)
-        {
-            m_bulletManager.audioRifleReloadEnd(m_audioSource);
-        }
-    }
 }

@@ -9,28 +9,4 @@ public class pistolDesert : weaponGun
     {
         m_weaponModel = 1;
     }
-
-    public void audioReloadStart()
-    {
-        if (m_bulletManager != null)
-        {
-            m_bulletManager.audioPistolReloadStart(m_audioSource);
-        }
-    }
-
-    public void audioReloadMiddle()
-    {
-        if (m_bulletManager != null)
-        {
-            m_bulletManager.audioPistolReloadMidle(m_audioSource);
-        }
-    }
-
-    public void audioReloadEnd()
-    {
-        if (m_bulletManager != null)
-        {
-            m_bulletManager.audioPistolReloadEnd(m_audioSource);
-        }
-    }
 }

@@ -14,8 +14,8 @@ public class weaponGun : MonoBehaviour
     public LayerMask m_shootLayer;
 
     protected int m_weaponModel;
-    protected bulletManager m_bulletManager;
-    protected AudioSource m_audioSource;
+    private bulletManager m_bulletManager;
+    private AudioSource m_audioSource;
     private int m_bulletsLeft;
 
     void Awake()
@@ -38,6 +38,54 @@ public class weaponGun : MonoBehaviour
         if (m_bulletManager != null)
         {
             m_bulletManager.slideAudioPlay(m_audioSource, m_weaponModel);
+        }
+    }
+
+    /// <summary>
+    /// The reload animation's sound steps: the pistol's or the rifle's by the model.
+    /// </summary>
+    public void audioReloadStart()
+    {
+        if (m_bulletManager != null)
+        {
+            if (m_weaponModel == 1)
+            {
+                m_bulletManager.audioPistolReloadStart(m_audioSource);
+            }
+            else
+            {
+                m_bulletManager.audioRifleReloadStart(m_audioSource);
+            }
+        }
+    }
+
+    public void audioReloadMiddle()
+    {
+        if (m_bulletManager != null)
+        {
+            if (m_weaponModel == 1)
+            {
+                m_bulletManager.audioPistolReloadMidle(m_audioSource);
+            }
+            else
+            {
+                m_bulletManager.audioRifleReloadMidle(m_audioSource);
+            }
+        }
+    }
+
+    public void audioReloadEnd()
+    {
+        if (m_bulletManager != null)
+        {
+            if (m_weaponModel == 1)
+            {
+                m_bulletManager.audioPistolReloadEnd(m_audioSource);
+            }
+            else
+            {
+                m_bulletManager.audioRifleReloadEnd(m_audioSource);
+            }
         }
     }
 

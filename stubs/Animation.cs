@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public enum AvatarIKGoal
     {
-        LeftFoot,
-        RightFoot,
         LeftHand,
         RightHand
     }

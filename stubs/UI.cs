@@ -10,7 +10,6 @@ namespace UnityEngine.UI
 
     public class Image : Behaviour
     {
-        public Sprite sprite;
         public Color color = new Color(1, 1, 1);
     }
 
