@@ -87,7 +87,7 @@ public class BruhaZombie : EnemyZombie
            
            if(m_throwZombie != null)
            {
-               // Only the right throw hands the projectile a reference back to this zombie.
+               // Hands the projectile a reference back to this zombie.
                m_throwZombie.m_throwZombie = this;
            }
            
@@ -124,6 +124,9 @@ public class BruhaZombie : EnemyZombie
         
         if(core != null)
         {
+            cleverScript m_throwZombie = core.GetComponent<cleverScript>();
+            if(m_throwZombie != null)
+                m_throwZombie.m_throwZombie = this;
             Rigidbody temp_rigidBody=core.GetComponent<Rigidbody>();
         
             if(temp_rigidBody)
@@ -440,9 +443,7 @@ public class BruhaZombie : EnemyZombie
                         
                         if(facingRight)
                         {
-                            // The two facings use yaw angles of 70 and 270, not mirror images of
-                            // each other.
-                            transform.rotation = Quaternion.Euler(0,70,0);
+                            transform.rotation = Quaternion.Euler(0,90,0);
                         }
                         else
                         {

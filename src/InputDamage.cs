@@ -212,6 +212,20 @@ public class InputDamage : MonoBehaviour {
 				break;
 			}
 		}
+		Jason2EnemyZombie ezJ = GetComponentInParent<Jason2EnemyZombie> ();
+		if (ezJ != null) {
+			switch (m_partBody) {
+			case 1: //head
+				ezJ.hitHead (y);
+				break;
+			case 2: // body
+				ezJ.hitBody(y);
+				break;
+			case 3: //legs
+				ezJ.hitLegs(y);
+				break;
+			}
+		}
 		// Score weights base damage by zone: with m_damage 10, head adds 30, body 20, legs 10; any
 		// other m_partBody adds 10.
 		if (m_saveDataObj != null) {

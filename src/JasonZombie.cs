@@ -207,7 +207,8 @@ public class JasonZombie : EnemyZombie
                             transform.position = new Vector3(transform.position.x, transform.position.y, -0.86f);
                             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, 90, 0), Time.deltaTime * 15);
                             // Charge speed is fixed at 5.5 units per second, not runSpeed.
-                            myRB.velocity = new Vector3(5.5f, myRB.velocity.y, 0);
+                            if (running)
+                                myRB.velocity = new Vector3(5.5f, myRB.velocity.y, 0);
                         }
                     }
                     else
@@ -225,7 +226,8 @@ public class JasonZombie : EnemyZombie
                         {
                             transform.position = new Vector3(transform.position.x, transform.position.y, -0.86f);
                             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, 270, 0), Time.deltaTime * 15);
-                            myRB.velocity = new Vector3(-5.5f, myRB.velocity.y, 0);
+                            if (running)
+                                myRB.velocity = new Vector3(-5.5f, myRB.velocity.y, 0);
                         }
                     }
                     else

@@ -66,6 +66,10 @@ public class ThrowZombie : EnemyZombie {
         m_cleverLeft.SetActive(false);
         GameObject bullet = Instantiate(m_core, m_cleverLeft.transform.position, m_cleverLeft.transform.rotation);
         if (bullet != null) {
+            cleverScript script = bullet.GetComponent<cleverScript>();
+            if (script != null) {
+                script.m_throwZombie = this;
+            }
             Rigidbody rb = bullet.GetComponent<Rigidbody>();
             if (rb) {
                 if (facingRight) {

@@ -189,21 +189,26 @@ public class bulletManager : MonoBehaviour {
 
 
 
-    /// <summary>
-    /// Plays the middle clip here. The pistol's middle and end steps play nothing.
-    /// </summary>
     public void audioPistolReloadStart(AudioSource audiosource)
     {
+        if (!m_soundOffFlag)
+            if (audiosource != null)
+                if (m_audioPistolReload != null)
+                    audiosource.PlayOneShot(m_audioPistolReload);
+    }
+    public void audioPistolReloadMidle(AudioSource audiosource)
+    { 
         if (!m_soundOffFlag)
             if (audiosource != null)
                 if (m_audioPistolReloadMidle != null)
                     audiosource.PlayOneShot(m_audioPistolReloadMidle);
     }
-    public void audioPistolReloadMidle(AudioSource audiosource)
-    { 
-    }
     public void audioPistolReloadEnd(AudioSource audiosource)
     { 
+        if (!m_soundOffFlag)
+            if (audiosource != null)
+                if (m_audioPistolReloadEnd != null)
+                    audiosource.PlayOneShot(m_audioPistolReloadEnd);
     }
 
 
@@ -519,7 +524,7 @@ public class bulletManager : MonoBehaviour {
                     {
                        // Searches children as well, because the particles may sit below the pooled
                        // root.
-                       ParticleSystem ps = m_blood2List[a].GetComponentInChildren<ParticleSystem>();
+                       ParticleSystem ps = m_blood2List[a].GetComponentInChildren<ParticleSystem>(true);
                        if (ps != null)
                         {
                             m_blood2List[a].transform.eulerAngles = qt.eulerAngles;
@@ -539,7 +544,7 @@ public class bulletManager : MonoBehaviour {
                     {
                         if (m_blood1List[a] != null && !m_blood1List[a].gameObject.activeInHierarchy)
                         {
-                            ParticleSystem ps = m_blood1List[a].GetComponentInChildren<ParticleSystem>();
+                            ParticleSystem ps = m_blood1List[a].GetComponentInChildren<ParticleSystem>(true);
                             if (ps != null)
                             {
                                 m_blood1List[a].transform.eulerAngles = qt.eulerAngles;

@@ -215,6 +215,14 @@ public class playerController : MonoBehaviour
                                 hit1[0].m_fallDown = true;
                             }
                         }
+                        Jason2EnemyZombie[] hit2 = g1[0].GetComponentsInParent<Jason2EnemyZombie>();
+                        if (hit2 != null)
+                        {
+                            if (hit2.Length > 0)
+                            {
+                                hit2[0].m_fallDown = true;
+                            }
+                        }
                     }
                 }
             }
@@ -241,6 +249,12 @@ public class playerController : MonoBehaviour
                 if (m_enemyZombieExtrime != null)
                 {
                     m_enemyZombieExtrime.hitMelee();
+                    break;
+                }
+                Jason2EnemyZombie m_jason2EnemyZombie = m_enemyCollisions[i].gameObject.GetComponentInParent<Jason2EnemyZombie>();
+                if (m_jason2EnemyZombie != null)
+                {
+                    m_jason2EnemyZombie.hitMelee();
                     break;
                 }
             }

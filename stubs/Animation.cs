@@ -133,9 +133,12 @@ namespace UnityEngine
             }
         }
 
-        public void Stop()
+        public void Stop(bool withChildren = true)
         {
-            isPlaying = false;
+            foreach (ParticleSystem system in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this })
+            {
+                system.isPlaying = false;
+            }
         }
 
         /// <summary>

@@ -346,18 +346,23 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            T[] found = GetComponentsInChildren<T>();
+            T[] found = GetComponentsInChildren<T>(includeInactive);
             return found.Length > 0 ? found[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>()
         {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
             List<T> list = GetComponents<T>();
             foreach (Transform child in transform.m_children)
             {
-                foreach (GameObject member in child.gameObject.Tree(false))
+                foreach (GameObject member in child.gameObject.Tree(includeInactive))
                 {
                     list.AddRange(member.GetComponents<T>());
                 }
@@ -511,9 +516,9 @@ namespace UnityEngine
             return m_gameObject.GetComponentsInParent<T>();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return m_gameObject.GetComponentInChildren<T>();
+            return m_gameObject.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()

@@ -120,13 +120,15 @@ public class EffectTests
         GameObject effect = Host.Make("effect");
         effect.SetActive(false);
         ParticleSystem particles = effect.AddComponent<ParticleSystem>();
+        ParticleSystem flames = Host.Make("flames", effect.transform).AddComponent<ParticleSystem>();
         effect.AddComponent<effectScriptActive>().m_particleSystems = new[] { particles };
         effect.SetActive(true);
         Assert.True(particles.isPlaying);
         Engine.Step(50);
-        Assert.True(particles.isPlaying);
+        Assert.True(flames.isPlaying);
         Engine.Step(2);
         Assert.False(particles.isPlaying);
+        Assert.False(flames.isPlaying);
         Assert.True(effect.activeSelf);
         Engine.Step(50);
         Assert.False(effect.activeSelf);

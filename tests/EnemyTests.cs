@@ -95,8 +95,11 @@ public class EnemyTests
         saveDataObj progress = Host.Services();
         Host.Bullets(bullets =>
         {
-            bullets.m_blood1 = Host.Prefab("blood1", typeof(ParticleSystem));
-            bullets.m_blood2 = Host.Prefab("blood2", typeof(ParticleSystem));
+            // The first two keep their particles on a child object.
+            bullets.m_blood1 = Host.Prefab("blood1");
+            Host.Make("particles", bullets.m_blood1.transform).AddComponent<ParticleSystem>();
+            bullets.m_blood2 = Host.Prefab("blood2");
+            Host.Make("particles", bullets.m_blood2.transform).AddComponent<ParticleSystem>();
             bullets.m_blood3 = Host.Prefab("blood3", typeof(ParticleSystem));
             bullets.m_blood1ListCount = 1;
             bullets.m_blood2ListCount = 1;
@@ -110,7 +113,8 @@ public class EnemyTests
         zombie.hitLegs(0.2f);
         foreach (ParticleSystem blood in Object.FindObjectsOfType<ParticleSystem>())
         {
-            float expected = blood.name == "blood1(Clone)" ? 1.6f : blood.name == "blood2(Clone)" ? 1.1f : 0.4f;
+            string name = blood.transform.root.name;
+            float expected = name == "blood1(Clone)" ? 1.6f : name == "blood2(Clone)" ? 1.1f : 0.4f;
             Assert.Equal(expected, blood.transform.position.y, 4);
         }
         Assert.Equal(3, Alive<ParticleSystem>());
@@ -118,6 +122,12 @@ public class EnemyTests
         Assert.Equal(1, progress.m_bodyShot);
         Assert.Equal(1, progress.m_legShot);
         Assert.True(Anim(zombie).GetBool("detected"));
+
+        // A shot Jason2 zombie bleeds at the zone too.
+        Jason2EnemyZombie jason = Host.Enemy<Jason2EnemyZombie>(2, enemy => enemy.headBloodParticle = Host.Prefab("jasonBlood", typeof(ParticleSystem)));
+        Engine.Step();
+        jason.GetComponentInChildren<InputDamage>().Hit(10, 1.7f);
+        Assert.Equal("jasonBlood(Clone)", jason.GetComponentsInChildren<ParticleSystem>()[0].name);
     }
 
     [Fact]
@@ -264,7 +274,7 @@ public class EnemyTests
         Assert.Equal(-4f, Velocity(thrower).x);
 
         flying[0].SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
-        flying[2].SendMessage("OnTriggerEnter", other.GetComponentInChildren<InputDamage>().GetComponent<Collider>());
+        flying[1].SendMessage("OnTriggerEnter", other.GetComponentInChildren<InputDamage>().GetComponent<Collider>());
         Engine.Step();
         Assert.Equal(90, Health(player));
         Assert.Same(thrower.transform, other.detectedTarget);
@@ -340,6 +350,7 @@ public class EnemyTests
         jason.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         Engine.Step(90);
         Assert.False(Anim(jason).GetBool("run"));
+        Assert.Equal(0f, Velocity(jason).x);
         Engine.Step(20);
         Assert.True(Anim(jason).GetBool("run"));
         Assert.Equal(-5.5f, Velocity(jason).x);
@@ -373,7 +384,9 @@ public class EnemyTests
         Engine.Step();
         witch.SendMessage("ThrowBeginRight");
         witch.SendMessage("ThrowRight");
-        Assert.Same(witch, Assert.Single(Object.FindObjectsOfType<cleverScript>()).m_throwZombie);
+        witch.SendMessage("ThrowBeginLeft");
+        witch.SendMessage("ThrowLeft");
+        Assert.All(Object.FindObjectsOfType<cleverScript>(), cleaver => Assert.Same(witch, cleaver.m_throwZombie));
 
         witch.SendMessage("RangeAtackStart");
         Engine.Step();
@@ -389,6 +402,17 @@ public class EnemyTests
         Assert.False(player.gameObject.activeSelf);
         Assert.False(victim.gameObject.activeSelf);
         Assert.True(witch.gameObject.activeSelf);
+
+        // Facing right, the volley flies along +x on the play plane.
+        Anim(witch).Play("run");
+        witch.transform.position = new Vector3(-3, 0, Host.PlaneZ);
+        Engine.Step(10);
+        witch.SendMessage("RangeAtackStart");
+        Engine.Step(5);
+        shots = Object.FindObjectsOfType<TracerScript>();
+        Vector3 right = Velocity(shots[shots.Length - 1]);
+        Assert.Equal(32f, right.x, 3);
+        Assert.Equal(0f, right.z, 3);
     }
 
     [Fact]

@@ -159,6 +159,12 @@ public class PlayerTests
     public void ReloadEventsPlayTheRifleSoundsAndRefill()
     {
         Engine.Reset();
+        Host.Bullets(bullets =>
+        {
+            bullets.m_audioPistolReload = Host.Clip("pistolReload");
+            bullets.m_audioPistolReloadMidle = Host.Clip("pistolReloadMiddle");
+            bullets.m_audioPistolReloadEnd = Host.Clip("pistolReloadEnd");
+        });
         playerController player = Host.Player();
         AudioSource audio = player.m_g36Gun.GetComponent<AudioSource>();
         player.m_rifle = true;
@@ -171,6 +177,18 @@ public class PlayerTests
         player.SendMessage("reload");
         Assert.Equal(7, player.m_g36Gun.bulletsLeft());
         Assert.Equal("rifleReloadEnd", audio.clip.name);
+
+        // The pistol plays its own start, middle and end sounds.
+        audio = player.m_pistolDesert.GetComponent<AudioSource>();
+        player.m_pistol = true;
+        Input.SetKeyDown("1");
+        Engine.Step(2);
+        player.SendMessage("reloadStart");
+        Assert.Equal("pistolReload", audio.clip.name);
+        player.SendMessage("reloadMiddle");
+        Assert.Equal("pistolReloadMiddle", audio.clip.name);
+        player.SendMessage("reloadEnd");
+        Assert.Equal("pistolReloadEnd", audio.clip.name);
     }
 
     [Fact]
@@ -263,6 +281,12 @@ public class PlayerTests
         Assert.False(Anim(player).GetBool("fire"));
         player.MeleeAtackEnemy();
         Assert.True(Anim(enemy).GetBool("atackMelee"));
+
+        enemy.gameObject.SetActive(false);
+        Jason2EnemyZombie jason = Host.Enemy<Jason2EnemyZombie>(0.9f);
+        Engine.Step();
+        player.MeleeAtackEnemy();
+        Assert.True(Anim(jason).GetBool("atackMelee"));
     }
 
     [Fact]
@@ -280,6 +304,14 @@ public class PlayerTests
         body.velocity = new Vector3(0, -2, 0);
         Engine.Step(2);
         Assert.True(Anim(enemy).GetBool("fall"));
+
+        enemy.gameObject.SetActive(false);
+        Jason2EnemyZombie jason = Host.Enemy<Jason2EnemyZombie>(0.3f);
+        Engine.Step();
+        player.SendMessage("OnTriggerEnter", jason.GetComponent<BoxCollider>());
+        body.velocity = new Vector3(0, -2, 0);
+        Engine.Step(2);
+        Assert.True(Anim(jason).GetBool("fall"));
     }
 
     [Fact]
