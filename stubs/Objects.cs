@@ -516,9 +516,9 @@ namespace UnityEngine
             return m_gameObject.GetComponentsInParent<T>();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            return m_gameObject.GetComponentInChildren<T>(includeInactive);
+            return m_gameObject.GetComponentInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>()

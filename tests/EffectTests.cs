@@ -125,6 +125,7 @@ public class EffectTests
         effect.SetActive(true);
         Assert.True(particles.isPlaying);
         Engine.Step(50);
+        Assert.True(particles.isPlaying);
         Assert.True(flames.isPlaying);
         Engine.Step(2);
         Assert.False(particles.isPlaying);
