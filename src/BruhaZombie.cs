@@ -266,6 +266,12 @@ public class BruhaZombie : EnemyZombie
                 m_capsuleCollider = GetComponent<CapsuleCollider>();
             }
             
+            // Without a rival target the aggression is dropped, so the player is the target.
+            if(detectedTarget == null)
+            {
+                m_enemyAggr = false;
+            }
+
             if(detectedPlayer != null)
             {
                  
@@ -285,7 +291,7 @@ public class BruhaZombie : EnemyZombie
                 
                 // A length above 1 is needed because the overlap usually includes this zombie's
                 // own collider. Other enemies in the player sensor are killed outright, and our
-                // own entry is skipped by a name match.
+                // own entry is skipped.
                 if(enemyCollisions != null && enemyCollisions.Length >1 )
                 {
                     foreach (Collider tempCollider in enemyCollisions)
@@ -296,7 +302,7 @@ public class BruhaZombie : EnemyZombie
                           
                            if(tempEnemyHealth != null)
                           {
-                              if(tempEnemyHealth.name.Equals(this.gameObject.name))
+                              if(tempEnemyHealth.gameObject == this.gameObject)
                               {
                                   continue;
                               }
@@ -327,8 +333,8 @@ public class BruhaZombie : EnemyZombie
                         Rigidbody rb = col.GetComponent<Rigidbody>();
                         
                         
-                        // m_airAtackPlayer is never reset here, so the player takes the 300 damage
-                        // only once for the lifetime of this zombie.
+                        // m_airAtackPlayer lets the player take the 300 damage once per jump; it is
+                        // cleared when the jump ends.
                         if(col.tag == "Player" && !m_airAtackPlayer)
                         {
                             Debug.Log("PLAYER!");
@@ -358,7 +364,7 @@ public class BruhaZombie : EnemyZombie
                             {
                                 for(int i =0; i < temp_EnemyHealth.Length;i++)
                                 {
-                                    if(temp_EnemyHealth[i].name.Equals(this.gameObject.name))
+                                    if(temp_EnemyHealth[i].gameObject == this.gameObject)
                                     {
                                           continue;
                                     }
@@ -379,6 +385,7 @@ public class BruhaZombie : EnemyZombie
                     }
                 }else
                 {
+                    m_airAtackPlayer = false;
                     if(m_capsuleCollider != null)
                     {
                         m_capsuleCollider.isTrigger = false;
@@ -473,8 +480,11 @@ public class BruhaZombie : EnemyZombie
                 facingRightTemp = facingRight;
             }else
             {
-                // This throws when no playerController exists in the scene.
-                detectedPlayer = FindObjectOfType<playerController>().transform;
+                playerController playerController = FindObjectOfType<playerController>();
+                if(playerController != null)
+                {
+                    detectedPlayer = playerController.transform;
+                }
             }
        
         }

@@ -78,8 +78,7 @@ public class CharacterJointDisabler : MonoBehaviour
          Destroy(characterJoint);
         
         
-        // Because of this flag, the mass saved here goes to thisRigidbodyMass, while
-        // CreateRigidBody restores massRigidbody instead.
+        // With this flag the mass is saved in thisRigidbodyMass, which CreateRigidBody restores.
         if(saveThisRigidBodyFlag)
         {
             Rigidbody temp_rigidbody = GetComponent<Rigidbody>();
@@ -102,7 +101,7 @@ public class CharacterJointDisabler : MonoBehaviour
         
         if(temp_rigidbody != null)
         {
-            temp_rigidbody.mass = massRigidbody;
+            temp_rigidbody.mass = saveThisRigidBodyFlag ? thisRigidbodyMass : massRigidbody;
         }
     }
     

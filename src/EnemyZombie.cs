@@ -37,8 +37,8 @@ public class EnemyZombie : MonoBehaviour {
 	public Transform m_playerSensore;
 	//Collider radius
 	protected float m_playerCheckRadius = 0.2f;
-	//Zombie hit time
-	public float hitTime = 0.02f;
+	//Zombie hit time: long enough for the look-at reaction to rise and decay
+	public float hitTime = 1.4f;
 	//Layer mask variable
 	public LayerMask m_layerPlayer;
 	//Enemy colliders
@@ -297,7 +297,7 @@ public class EnemyZombie : MonoBehaviour {
 				Vector3 pos = new Vector3 (target.position.x, target.position.y + 1f, target.position.z);
 				//Detection conditions	
 				if (!m_beside && !m_headLookOff){
-						// countTime is reset to 0 on every hit. Until it passes hitTime (0.02 s),
+						// countTime is reset to 0 on every hit. Until it passes hitTime (1.4 s),
 						// the arms reach at half weight. After that they reach at full weight. At
 						// exact equality neither branch sets the arms.
 						if (hitTime < countTime) {
@@ -518,6 +518,9 @@ public class EnemyZombie : MonoBehaviour {
 		float distance = -1;
 		int index = 0;
 		for(int i = 0; i < hitPosition.Length; i++){
+			if(hitPosition[i] == null){
+				continue;
+			}
 			float auxDist = Mathf.Abs(hitPosition[i].position.y - y);
 			//check if distance is the minor
 			if(distance > auxDist || distance < 0){
@@ -760,7 +763,7 @@ public class EnemyZombie : MonoBehaviour {
 					if (Detected) {
 						// The player sensor is only polled within 3 units on x. Otherwise
 						// playerCollisions keeps its previous result.
-						if(Mathf.Abs(detectedPlayer.position.x - transform.position.x) < 3){
+						if(detectedPlayer != null && Mathf.Abs(detectedPlayer.position.x - transform.position.x) < 3){
 							//Check for player detections
 							playerCollisions = Physics.OverlapSphere (m_playerSensore.position, m_playerCheckRadius, m_layerPlayer);
 						}
@@ -860,7 +863,10 @@ public class EnemyZombie : MonoBehaviour {
 					soundScreamZombie();
 				}
 			}else{
-				detectedPlayer = FindObjectOfType<playerController>().transform;
+				playerController playerController = FindObjectOfType<playerController>();
+				if(playerController != null){
+					detectedPlayer = playerController.transform;
+				}
 			}
 			}
 		}
@@ -881,7 +887,7 @@ public class EnemyZombie : MonoBehaviour {
 	protected void DetectedOn ()
 	{
 		// Grunts only on the change from undetected to detected.
-		if(detectedPlayer == null){
+		if(detectedPlayer == null && FindObjectOfType<playerController>() != null){
 			detectedPlayer = FindObjectOfType<playerController>().transform;
 		}
 		//Null check

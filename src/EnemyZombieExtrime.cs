@@ -36,7 +36,7 @@ public class EnemyZombieExtrime : MonoBehaviour {
 
 	public bool m_backToPlane;
 
-	public float hitTime = .02f;
+	public float hitTime = 1.4f;
 
 	private float m_rightHandWeight = .8f;
 	private float m_leftHandWeight = .8f;

@@ -246,7 +246,7 @@ public class HammerZombie: EnemyZombie {
                             
                         }
                     }
-                    else if (playerCollisions.Length > 0 && !enemyLock) {
+                    if (playerCollisions.Length > 0 && !enemyLock) {
                         
                         running = false;
                         myAnim.applyRootMotion = true;
@@ -258,7 +258,7 @@ public class HammerZombie: EnemyZombie {
                         // Melee on a player sets the throw count to 3.
                         m_countTrhow = 3;
                     }
-                    else {
+                    else if (!enemyLock) {
                         Debug.Log("beside false!!!");
                         myAnim.SetBool("beside",false); 
                     }
@@ -278,7 +278,7 @@ public class HammerZombie: EnemyZombie {
                             }
                         }
                     }
-                    else {
+                    else if (!pickingUp && !myAnim.GetBool("beside")) {
                         Debug.Log("4");
                         running = true;
                     }

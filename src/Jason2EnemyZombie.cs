@@ -52,7 +52,7 @@ public class Jason2EnemyZombie : MonoBehaviour
     protected float m_playerCheckRadius = 0.2f;
 
     public float countTime;
-    public float hitTime = 0.02f;
+    public float hitTime = 1.4f;
     private float m_rightHandWeight = 0.8f;
     private float m_leftHandWeight = 0.8f;
     private float m_rightHandWeightCount;
@@ -166,8 +166,8 @@ public class Jason2EnemyZombie : MonoBehaviour
                     Vector3 trans = new Vector3(detTrans.position.x, detTrans.position.y + 1f, detTrans.position.z);
                     if (!m_beside)
                     {
-                        // For hitTime after a hit, the hands reach at full weight; after that they
-                        // ease to half weight until the next hit resets countTime.
+                        // For hitTime after a hit, the hands reach at half weight; after that they
+                        // reach at full weight until the next hit resets countTime.
                         if (hitTime < countTime)
                         {
                             myAnim.SetIKPositionWeight(AvatarIKGoal.RightHand, 1f);
@@ -421,7 +421,7 @@ public class Jason2EnemyZombie : MonoBehaviour
         GameObject hitObj = Instantiate(headBloodParticle, hitPosition[currentIndex].position, rotation);
         hitObj.transform.SetParent(hitPosition[currentIndex]);
         // These reset the IK hit reaction: a new offset roll, the rise phase again, and countTime
-        // back to 0 so the hands reach fully for hitTime.
+        // back to 0 so the hands reach at half weight for hitTime.
         newHit = true;
         sign = false;
         m_rightHandWeightCount = 0f;

@@ -113,8 +113,11 @@ public class JasonZombie : EnemyZombie
             {
                 m_capsuleCollider = GetComponent<CapsuleCollider>();
             }
-            // Atacked can be null when m_enemyAggr is set without a detectedTarget, and the
-            // distance check further down then throws.
+            // Without a rival target the aggression is dropped, so Atacked is the player.
+            if (detectedTarget == null)
+            {
+                m_enemyAggr = false;
+            }
             if (detectedPlayer != null)
             {
                 Transform Atacked;
@@ -140,9 +143,8 @@ public class JasonZombie : EnemyZombie
                             EnemyHealth en = col.GetComponentInParent<EnemyHealth>();
                             if (en != null)
                             {
-                                // Matching by name also skips other enemies that share this
-                                // GameObject's name, such as copies with the same name.
-                                if (en.name.Equals(this.gameObject.name))
+                                // This zombie's own health is skipped.
+                                if (en.gameObject == this.gameObject)
                                 {
                                     continue;
                                 }

@@ -15,6 +15,7 @@ public class admobMy : MonoBehaviour {
 		if( FindObjectsOfType( GetType()).Length > 1 )
 		{
 			Destroy( gameObject );
+			return;
 		}
 		DontDestroyOnLoad( this );
 		startAdMob ();

@@ -55,8 +55,8 @@ public class continueBlock : MonoBehaviour {
             m_continueTimerText.text = m_timer.ToString();
         }
 
-        // From zero on this runs every frame. m_choseFlag keeps the scene load to a single call.
-        if (m_timer <= 0) {
+        // At zero the prompt times out once, as if No was chosen, unless a choice was made.
+        if (m_timer <= 0 && !m_choseFlag) {
             backToMainMeu();
         }
 
@@ -84,8 +84,7 @@ public class continueBlock : MonoBehaviour {
             m_admob.Show();
             m_admob.Load();
         }
-        // m_choseFlag makes the first choice final. Later presses or the timeout only reach the ad
-        // calls above.
+        // m_choseFlag makes the first choice final. Later presses only reach the ad calls above.
         if (!m_choseFlag) {
             Application.LoadLevelAsync("mainMenu");
             m_choseFlag = true;

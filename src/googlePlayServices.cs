@@ -13,7 +13,7 @@ public class googlePlayServices : MonoBehaviour {
         // If another instance already exists, this one is removed.
         if (FindObjectsOfType<googlePlayServices>().Length > 1) {
             Destroy(gameObject);
-
+            return;
         }
         DontDestroyOnLoad(this);
         PlayGamesPlatform.Activate();

@@ -91,4 +91,9 @@ public class hummerScript : MonoBehaviour {
         }
 
     }
+
+    // Once solid, the hammer's contacts come as collisions; they are handled as trigger contacts.
+    private void OnCollisionEnter(Collision collision) {
+        OnTriggerEnter(collision.collider);
+    }
 }

@@ -477,11 +477,13 @@ public class playerController : MonoBehaviour
         }
         if (grounded)
         {
-            if (Input.GetAxis("Jump") > 0 || CnControls.CnInputManager.GetButton("Jump"))
+            // The feet stay in the ground check for a few steps after a jump, so a held jump
+            // fires again only once the body no longer rises.
+            if ((Input.GetAxis("Jump") > 0 || CnControls.CnInputManager.GetButton("Jump")) && myRb.velocity.y <= 0)
             {
                 fire1Melee = false;
-                // grounded is cleared before the force is added so the jump cannot fire twice. The
-                // overlap test below then sets it again from the feet position.
+                // grounded is cleared before the force is added. The overlap test below then sets
+                // it again from the feet position.
                 grounded = false;
                 myAnim.SetBool("grounded", grounded);
                 myRb.AddForce(new Vector3(0, jumpHeight, 0));

@@ -13,9 +13,11 @@ public class visibleEnemy : MonoBehaviour
     void Awake()
     {
         
-        // This throws when no parent EnemyZombie exists, because .gameObject is read on a null
-        // result.
-        m_enemyGameObject =  GetComponentInParent<EnemyZombie>().gameObject;
+        // With no parent EnemyZombie yet, Update retries the lookup.
+        if(GetComponentInParent<EnemyZombie>() != null)
+        {
+            m_enemyGameObject =  GetComponentInParent<EnemyZombie>().gameObject;
+        }
         
         m_animatorController = GetComponentInParent<Animator>();
     }
@@ -92,7 +94,7 @@ public class visibleEnemy : MonoBehaviour
                 m_animatorController = GetComponentInParent<Animator>();
             }
             
-            if(m_enemyGameObject == null)
+            if(m_enemyGameObject == null && GetComponentInParent<EnemyZombie>() != null)
             {
                 m_enemyGameObject = GetComponentInParent<EnemyZombie>().gameObject;
             }

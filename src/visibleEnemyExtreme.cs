@@ -13,7 +13,10 @@ public class visibleEnemyExtreme : MonoBehaviour
     void Awake()
     {
         
-        m_enemyGameObject =  GetComponentInParent<EnemyZombieExtrime>().gameObject;
+        if(GetComponentInParent<EnemyZombieExtrime>() != null)
+        {
+            m_enemyGameObject =  GetComponentInParent<EnemyZombieExtrime>().gameObject;
+        }
         
         m_animatorController = GetComponentInParent<Animator>();
     }
@@ -77,9 +80,8 @@ public class visibleEnemyExtreme : MonoBehaviour
                 m_animatorController = GetComponentInParent<Animator>();
             }
             
-            if(m_enemyGameObject == null)
+            if(m_enemyGameObject == null && GetComponentInParent<EnemyZombieExtrime>() != null)
             {
-                // This throws when no parent EnemyZombieExtrime exists.
                 m_enemyGameObject = GetComponentInParent<EnemyZombieExtrime>().gameObject;
             }
         }

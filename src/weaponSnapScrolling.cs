@@ -93,9 +93,10 @@ public class weaponSnapScrolling : MonoBehaviour
     }
     
     /// <summary>
-    /// Maps a weapon model to a content offset of minus the slot index times the axe slot width.
-    /// Model 1 is slot 1, model 2 is slot 2 with a pistol or slot 1 without, and model 3 and
-    /// anything else is slot 0. With a 100-wide axe slot, model 2 with a pistol gives -200.
+    /// Maps a weapon model to a content offset of minus the slot index times the axe slot width
+    /// plus m_panOffset. Model 1 is slot 1, model 2 is slot 2 with a pistol or slot 1 without, and
+    /// model 3 and anything else is slot 0. With a 100-wide axe slot and an offset of 10, model 2
+    /// with a pistol gives -220.
     /// </summary>
     private float  calculatePositionOnScroll(int weaponModel)
     {
@@ -115,9 +116,9 @@ public class weaponSnapScrolling : MonoBehaviour
             temp_int = 0;
         }
         
-        // The step uses the axe width only, so all slots are assumed to be that wide; m_panOffset
-        // is not included here.
-        return -1 * temp_int * m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x ;
+        // The step uses the axe width, so all slots are assumed to be that wide, plus the gap that
+        // contentInitialize leaves between them.
+        return -1 * temp_int * (m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x + m_panOffset);
         
     }
 	
@@ -129,6 +130,7 @@ public class weaponSnapScrolling : MonoBehaviour
             if(m_playerController == null)
             {
                 m_playerController = FindObjectOfType<playerController>();
+                contentInitialize();
             }
             
             if(m_playerController != null)
@@ -161,7 +163,7 @@ public class weaponSnapScrolling : MonoBehaviour
                     // When the content is within 20 units it snaps to the target and records the
                     // new weapon. It also snaps when it is more than two slot widths off, such as
                     // after a relayout, instead of crawling there.
-                    if(m < 20 || m > m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x*2)
+                    if(m < 20 || m > (m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x + m_panOffset)*2)
                     {
                         m_contentRectTransform.anchoredPosition = new Vector2(dest_X,0);
                         m_lastWeaponModel = temp_int;
@@ -177,7 +179,7 @@ public class weaponSnapScrolling : MonoBehaviour
                 {
                     int k =(int) Mathf.Abs(dest_X - m_contentRectTransform.anchoredPosition.x);
                    
-                    if(k < 20 || k > m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x*2)
+                    if(k < 20 || k > (m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x + m_panOffset)*2)
                     {
                         m_contentRectTransform.anchoredPosition = new Vector2(dest_X,0);
                         m_lastWeaponModel = temp_int;

@@ -87,6 +87,8 @@ namespace UnityEngine
 
     public class Collision
     {
+        // HOST: the collider that was hit, set when the host sends OnCollisionEnter.
+        public Collider collider { get; set; }
     }
 
     public class Collider : Component

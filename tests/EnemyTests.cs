@@ -105,7 +105,7 @@ public class EnemyTests
             bullets.m_blood2ListCount = 1;
             bullets.m_blood3ListCount = 1;
         });
-        Host.Player(-3);
+        playerController player = Host.Player(-3);
         EnemyZombie zombie = Host.Enemy<EnemyZombie>(0);
         Engine.Step();
         zombie.hitHead(1.7f);
@@ -126,8 +126,12 @@ public class EnemyTests
         // A shot Jason2 zombie bleeds at the zone too.
         Jason2EnemyZombie jason = Host.Enemy<Jason2EnemyZombie>(2, enemy => enemy.headBloodParticle = Host.Prefab("jasonBlood", typeof(ParticleSystem)));
         Engine.Step();
+        jason.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         jason.GetComponentInChildren<InputDamage>().Hit(10, 1.7f);
         Assert.Equal("jasonBlood(Clone)", jason.GetComponentsInChildren<ParticleSystem>()[0].name);
+        // Its head turns to the hit and the look-at weight has risen and begun to fall.
+        Engine.Step(20);
+        Assert.True(Host.Get<bool>(jason, "sign"));
     }
 
     [Fact]
@@ -182,6 +186,18 @@ public class EnemyTests
         Assert.Equal("ragdoll", spine.tag);
         Assert.True(spine.GetComponent<BoxCollider>().enabled);
         Assert.Null(spine.GetComponent<CharacterJointDisabler>());
+
+        // A bone that saves its own rigidbody gets that mass back.
+        GameObject arm = Host.Make("arm");
+        arm.AddComponent<Rigidbody>().mass = 2;
+        CharacterJoint armJoint = arm.AddComponent<CharacterJoint>();
+        armJoint.connectedBody = hipsBone.GetComponent<Rigidbody>();
+        CharacterJointDisabler armDisabler = arm.AddComponent<CharacterJointDisabler>();
+        armDisabler.saveThisRigidBodyFlag = true;
+        armDisabler.CopyValuesAndDestroyJoint(armJoint);
+        Engine.Step();
+        armDisabler.CreateRigidBody();
+        Assert.Equal(2, arm.GetComponent<Rigidbody>().mass);
     }
 
     static EnemyZombieExtrime Extreme(float x)
@@ -321,7 +337,10 @@ public class EnemyTests
 
         flying.GetComponent<Rigidbody>().velocity = Vector3.zero;
         Anim(thrower).Play("run");
-        thrower.transform.position = flying.transform.position + new Vector3(0.3f, 0, 0);
+        thrower.transform.position = flying.transform.position + new Vector3(0.2f, 0, 0);
+        Engine.Step();
+        Assert.True(Anim(thrower).GetBool("peek"));
+        Assert.False(Host.Get<bool>(thrower, "running"));
         thrower.SendMessage("peek");
         Engine.Step();
         Assert.False(flying);
@@ -331,8 +350,17 @@ public class EnemyTests
         Anim(thrower).Play("ThrowHammer 1");
         thrower.SendMessage("TrhowHammer");
         Engine.Step(4);
-        Object.FindObjectOfType<hummerScript>().SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        Object.FindObjectOfType<hummerScript>().SendMessage("OnCollisionEnter", new Collision { collider = player.GetComponent<Collider>() });
         Assert.Equal(90, Health(player));
+
+        // Turned on a rival while only its own body is in its sensor, it leaves the attack stance.
+        Host.Set(thrower, "m_playerSensore", thrower.GetComponentsInChildren<InputDamage>()[1].transform);
+        thrower.detectedTarget = other.transform;
+        thrower.m_enemyAggr = true;
+        Anim(thrower).Play("run");
+        Anim(thrower).SetBool("beside", true);
+        Engine.Step();
+        Assert.False(Anim(thrower).GetBool("beside"));
     }
 
     [Fact]
@@ -357,6 +385,10 @@ public class EnemyTests
         StepUntil(() => !victim.gameObject.activeSelf);
         StepUntil(() => Anim(jason).GetBool("Atack"));
         Assert.True(Anim(jason).GetBool("beside"));
+        // Set against a rival with no rival target, it drops the aggression.
+        jason.m_enemyAggr = true;
+        Engine.Step();
+        Assert.False(jason.m_enemyAggr);
     }
 
     [Fact]
@@ -413,6 +445,12 @@ public class EnemyTests
         Vector3 right = Velocity(shots[shots.Length - 1]);
         Assert.Equal(32f, right.x, 3);
         Assert.Equal(0f, right.z, 3);
+
+        // Her next jump hurts the player again.
+        playerController next = Host.Player(-3);
+        Anim(witch).Play("myJumpDistans");
+        Engine.Step();
+        Assert.False(next.gameObject.activeSelf);
     }
 
     [Fact]

@@ -159,5 +159,17 @@ public class LevelTests
         Assert.Equal("level2", Application.loadedLevelName);
         Engine.Step();
         Assert.Equal("level2", Application.loadedLevelName);
+
+        // With no level to reload, the countdown runs out after the choice and shows no more ads.
+        Engine.Reset();
+        Host.Services();
+        prompt = Block();
+        Engine.Step();
+        log = Host.Log(() =>
+        {
+            prompt.continueYes();
+            Engine.Step(600);
+        });
+        Assert.Equal(1, log.Split("shown").Length - 1);
     }
 }

@@ -172,7 +172,7 @@ public class MenuTests
 
         Engine.Scenes["level"] = () => Host.Make("admob").AddComponent<admobMy>();
         Application.LoadLevelAsync("level");
-        Engine.Step(2);
+        Assert.DoesNotContain("shown", Host.Log(() => Engine.Step(2)));
         Assert.Same(ads, Assert.Single(Object.FindObjectsOfType<admobMy>()));
     }
 }

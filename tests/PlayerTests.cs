@@ -91,7 +91,7 @@ public class PlayerTests
         Engine.Step(2);
         Assert.True(player.getGrounded());
         CnInputManager.SetButton("Jump", true);
-        Engine.Step();
+        Engine.Step(3);
         CnInputManager.SetButton("Jump", false);
         Assert.Equal(6f, body.velocity.y, 4);
         Engine.Step(3);
@@ -356,8 +356,16 @@ public class PlayerTests
         player.previousWeapon();
         Engine.Step(26);
         Assert.Equal(-182f, content.anchoredPosition.x);
+        Engine.Step(4);
+        Assert.Equal(-220f, content.anchoredPosition.x);
+
+        // A picker that starts before the player lays the slots out once the player is there.
+        Engine.Reset();
+        picker = Picker();
         Engine.Step();
-        Assert.Equal(-200f, content.anchoredPosition.x);
+        Host.Player();
+        Engine.Step();
+        Assert.Equal(new[] { 0f }, SlotPositions(picker));
     }
 
     [Fact]
