@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Boss zombie that throws cleavers, fires bullets from spawn points, and does a jump attack that

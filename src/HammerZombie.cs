@@ -1,7 +1,4 @@
-using System;
 using UnityEngine;
-using Object = System.Object;
-using System.IO.Ports;
 
 public class HammerZombie: EnemyZombie {
 
