@@ -78,7 +78,7 @@ public class BruhaZombie : EnemyZombie
         m_countTrhow++;
         m_cleaverRight.SetActive(false);
         
-        GameObject core =  Instantiate(m_core,m_cleaverRight.transform.position,m_cleaverRight.transform.rotation) as GameObject;
+        GameObject core =  Instantiate(m_core,m_cleaverRight.transform.position,m_cleaverRight.transform.rotation);
         
         if(core != null)
         {
@@ -119,7 +119,7 @@ public class BruhaZombie : EnemyZombie
         m_countTrhow++;
         m_cleverLeft.SetActive(false);
         
-        GameObject core =  Instantiate(m_core,m_cleverLeft.transform.position,m_cleverLeft.transform.rotation) as GameObject;
+        GameObject core =  Instantiate(m_core,m_cleverLeft.transform.position,m_cleverLeft.transform.rotation);
         
         if(core != null)
         {
@@ -182,7 +182,7 @@ public class BruhaZombie : EnemyZombie
             
             // One bullet is spawned per FixedUpdate until the points run out. Its velocity of 32
             // follows this zombie's forward direction, not the spawn point's.
-            Rigidbody particleClone = Instantiate(tracer, m_witchBullets[dd].transform.position, m_witchBullets[dd].transform.rotation) as Rigidbody;
+            Rigidbody particleClone = Instantiate(tracer, m_witchBullets[dd].transform.position, m_witchBullets[dd].transform.rotation);
             particleClone.velocity = transform.TransformDirection(Vector3.forward * 32);
             
             indexOfBullets++;

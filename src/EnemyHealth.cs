@@ -42,7 +42,7 @@ public class EnemyHealth : MonoBehaviour
             
             // The prefab field is replaced by a hidden instance made ahead of time, so dying only
             // needs to enable and move it.
-            m_ragDoll = Instantiate(m_ragDoll, transform.position, transform.rotation) as GameObject;
+            m_ragDoll = Instantiate(m_ragDoll, transform.position, transform.rotation);
             
             
             m_ragDoll.SetActive(false);

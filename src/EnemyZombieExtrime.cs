@@ -534,7 +534,7 @@ public class EnemyZombieExtrime : MonoBehaviour {
 		
 		if (m_backToPlane) {
 			if (myRB!=null){
-				myRB.constraints = (RigidbodyConstraints)((int)RigidbodyConstraints.FreezeRotationX | (int)RigidbodyConstraints.FreezeRotationY | (int)RigidbodyConstraints.FreezeRotationZ );
+				myRB.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
 			}
 			
 			if (Detected) {
@@ -550,7 +550,7 @@ public class EnemyZombieExtrime : MonoBehaviour {
 			
 			
 			if (myRB!=null){
-				myRB.constraints =(RigidbodyConstraints)((int) RigidbodyConstraints.FreezePositionZ | (int) RigidbodyConstraints.FreezeRotationX | (int) RigidbodyConstraints.FreezeRotationY | (int) RigidbodyConstraints.FreezeRotationZ );
+				myRB.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
 			} else {
 				myRB = GetComponent<Rigidbody>();
 			}

@@ -13,7 +13,7 @@ public class ShootScript : MonoBehaviour {
         {
             tracer.transform.rotation = tracerSpawnPoint.transform.rotation;
 
-            Rigidbody tracerSpawned = Instantiate(tracer, tracerSpawnPoint.transform.position, tracerSpawnPoint.transform.rotation) as Rigidbody;
+            Rigidbody tracerSpawned = Instantiate(tracer, tracerSpawnPoint.transform.position, tracerSpawnPoint.transform.rotation);
             // Velocity follows this object's right axis, not the spawn point's rotation. The value
             // is in units per second.
             tracerSpawned.velocity = transform.TransformDirection(Vector3.right * tracerSpeed);

@@ -524,7 +524,7 @@ public class playerController : MonoBehaviour
         // ramp it instead.
         if (Mathf.Abs(move) < 0.01f )
         {
-            move = (float)Input.GetAxis("Horizontal");
+            move = Input.GetAxis("Horizontal");
         }
         // Ramps 0.1 per physics step, so a standing start reaches full speed after 10 steps.
         if (CnControls.CnInputManager.GetButton("moveRight"))

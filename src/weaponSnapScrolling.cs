@@ -49,7 +49,7 @@ public class weaponSnapScrolling : MonoBehaviour
             
             if(m_instantiateAxe == null)
             {
-                m_instantiateAxe = Instantiate(m_axe, transform, false) as GameObject;
+                m_instantiateAxe = Instantiate(m_axe, transform, false);
             }
             
             m_instantiateAxe.transform.localPosition = new Vector3(0,0,0);
@@ -58,7 +58,7 @@ public class weaponSnapScrolling : MonoBehaviour
             {
                 if (m_instantiatePistol == null)
                 {
-                    m_instantiatePistol = Instantiate(m_pistol, transform, false) as GameObject;
+                    m_instantiatePistol = Instantiate(m_pistol, transform, false);
                 } 
                 
                 m_instantiatePistol.transform.localPosition = new Vector3(m_instantiateAxe.transform.localPosition.x + m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x+m_panOffset, gameObject.transform.localPosition.y,0);
@@ -68,7 +68,7 @@ public class weaponSnapScrolling : MonoBehaviour
             {
                 if (m_isntantiateRifle == null)
                 {
-                    m_isntantiateRifle = Instantiate(m_rifle, transform, false) as GameObject;
+                    m_isntantiateRifle = Instantiate(m_rifle, transform, false);
                 }   
                 // With no pistol the rifle goes right after the axe, so its slot index drops from
                 // 2 to 1.
