@@ -174,15 +174,13 @@ public class BruhaZombie : EnemyZombie
         if(m_witchBullets != null && m_witchBullets.Length > indexOfBullets)
         {
             
-            int dd = indexOfBullets;
-            
             
                     // This rotates the tracer prefab asset itself, not just the spawned clone.
-                    tracer.transform.rotation = m_witchBullets[dd].transform.rotation;
+                    tracer.transform.rotation = m_witchBullets[indexOfBullets].transform.rotation;
             
             // One bullet is spawned per FixedUpdate until the points run out. Its velocity of 32
             // follows this zombie's forward direction, not the spawn point's.
-            Rigidbody particleClone = Instantiate(tracer, m_witchBullets[dd].transform.position, m_witchBullets[dd].transform.rotation);
+            Rigidbody particleClone = Instantiate(tracer, m_witchBullets[indexOfBullets].transform.position, m_witchBullets[indexOfBullets].transform.rotation);
             particleClone.velocity = transform.TransformDirection(Vector3.forward * 32);
             
             indexOfBullets++;

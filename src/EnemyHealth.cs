@@ -69,7 +69,7 @@ public class EnemyHealth : MonoBehaviour
     /// </summary>
     public void addDamageForDie(Vector3 force)
     {
-        this.forceVector =  new Vector3(force.x,force.y,force.z);
+        this.forceVector = force;
         
         CurHealth = 0;
     }

@@ -166,11 +166,6 @@ public class EnemyZombieExtrime : MonoBehaviour {
 			targetTransform = detectedPlayer;
 		}
 		if (!m_fallingDown) {
-			float curRWeight = 1f;
-			float curLWeight = 1f;
-			float curHWeight = 1f;
-			float curBWeight = 1f;
-			
 		 	if (Detected && !m_offIK && targetTransform!=null)
 			{
 				Vector3 targetPoint = new Vector3(targetTransform.position.x, targetTransform.position.y+1f, targetTransform.position.z); 

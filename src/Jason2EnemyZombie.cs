@@ -153,11 +153,6 @@ public class Jason2EnemyZombie : MonoBehaviour
 
         if (!m_fallingDown)
         {
-            float rightHandW = 1f;
-            float leftHandW = 1f;
-            float headW = 1f;
-            float bodyW = 1f;
-
             if (Detected && !m_offIK)
             {
                 if (detTrans != null)

@@ -22,7 +22,7 @@ public class cleverScript : MonoBehaviour {
 
     private void OnTriggerEnter(Collider other) {
         if (other.tag == "Player") {
-            GameObject veloBodyBloodParticle = Instantiate(bodyBloodParticle, transform.position, transform.rotation);
+            Instantiate(bodyBloodParticle, transform.position, transform.rotation);
             // Destroy takes effect at the end of the frame, so the damage below still applies.
             Destroy(gameObject);
 
@@ -35,7 +35,7 @@ public class cleverScript : MonoBehaviour {
             }
 
         } else if (other.tag == "enemy") {
-            GameObject veloBodyBloodParticle = Instantiate(bodyBloodParticle, transform.position, transform.rotation);
+            Instantiate(bodyBloodParticle, transform.position, transform.rotation);
 
             EnemyZombie enemy = other.GetComponentInParent<EnemyZombie>();
             if (enemy != null) {

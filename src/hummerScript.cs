@@ -58,7 +58,7 @@ public class hummerScript : MonoBehaviour {
         // Contacts made before the hammer turns solid are ignored.
         if (m_collider) {
             if (other.tag == "Player") {
-                GameObject veloBodyBloodParticle = Instantiate(bodyBloodParticle, transform.position, transform.rotation);
+                Instantiate(bodyBloodParticle, transform.position, transform.rotation);
                 Destroy(gameObject);
 
 
@@ -78,7 +78,7 @@ public class hummerScript : MonoBehaviour {
                         // The thrower itself is never damaged or set against itself. A hit on any
                         // other enemy makes that enemy target the thrower.
                         if (enemy.gameObject != m_throwZombie.gameObject) {
-                            GameObject veloBodyBloodParticle = Instantiate(bodyBloodParticle, transform.position, transform.rotation);
+                            Instantiate(bodyBloodParticle, transform.position, transform.rotation);
 
                             enemy.detectedTarget = m_throwZombie.transform;
                             enemy.m_enemyAggr = true;

@@ -121,8 +121,6 @@ public class mainMenuSript : MonoBehaviour
 		{
 			if (PlayerPrefs.HasKey("saveData")) 
 			{				  
-				m_saveObj = new saveData();
-				
 				m_saveObj = JsonUtility.FromJson<saveData>(PlayerPrefs.GetString("saveData"));
 				
 				m_continueLoad = true;

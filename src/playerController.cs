@@ -516,7 +516,7 @@ public class playerController : MonoBehaviour
         if (!m_firemeleeanimationmove && m_weaponModel == 2)
         {
             m_g36Gun.transform.localPosition = new Vector3(-0.2103408f, -0.06373982f, 0.2418118f);
-            m_g36Gun.transform.localRotation = Quaternion.Euler(-99.60899f, 344.559f, -252.573f); ;
+            m_g36Gun.transform.localRotation = Quaternion.Euler(-99.60899f, 344.559f, -252.573f);
         }
         myAnim.SetBool("grounded", grounded);
 
