@@ -82,12 +82,12 @@ public class BruhaZombie : EnemyZombie
         
         if(core != null)
         {
-           cleverScript m_throwZombie = core.GetComponent<cleverScript>();
+           cleverScript script = core.GetComponent<cleverScript>();
            
-           if(m_throwZombie != null)
+           if(script != null)
            {
                // Hands the projectile a reference back to this zombie.
-               m_throwZombie.m_throwZombie = this;
+               script.m_throwZombie = this;
            }
            
            Rigidbody temp_rigidBody= core.GetComponent<Rigidbody>();
@@ -123,9 +123,9 @@ public class BruhaZombie : EnemyZombie
         
         if(core != null)
         {
-            cleverScript m_throwZombie = core.GetComponent<cleverScript>();
-            if(m_throwZombie != null)
-                m_throwZombie.m_throwZombie = this;
+            cleverScript script = core.GetComponent<cleverScript>();
+            if(script != null)
+                script.m_throwZombie = this;
             Rigidbody temp_rigidBody=core.GetComponent<Rigidbody>();
         
             if(temp_rigidBody)

@@ -21,10 +21,10 @@ public class CameraFollow : MonoBehaviour {
 	
 	void FixedUpdate ()
 	{
-		bool flag = true;
+		bool facingRight = true;
 		if (target != null) {
 			playerController playerControllerscript = target.gameObject.GetComponent<playerController> ();
-			flag = playerControllerscript.GetFacingRight ();
+			facingRight = playerControllerscript.GetFacingRight ();
 		}
 
 		if (target != null) {
@@ -33,7 +33,7 @@ public class CameraFollow : MonoBehaviour {
 			
 			// Smoothly interpolate between the camera's current position and it's target position.
 
-			if (flag) {
+			if (facingRight) {
 				targetCamPos.x = targetCamPos.x;
 			} else {
 				// Facing left, the camera aims 5 units further left, showing more of the level on

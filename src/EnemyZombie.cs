@@ -383,15 +383,15 @@ public class EnemyZombie : MonoBehaviour {
 		enemyCollisions = Physics.OverlapSphere (m_playerSensore.position, m_playerCheckRadius, m_enemyLayer);
 		if (enemyCollisions.Length > 0) {
 			for (int i = 0; i < enemyCollisions.Length; i++) {					
-				GameObject gameObject = enemyCollisions[i].gameObject;
-				if(gameObject != null){
+				GameObject enemy = enemyCollisions[i].gameObject;
+				if(enemy != null){
 					//Get Enemy health component
-					EnemyHealth enemyHealth = gameObject.GetComponentInParent<EnemyHealth>();
+					EnemyHealth enemyHealth = enemy.GetComponentInParent<EnemyHealth>();
 					if(enemyHealth != null && enemyHealth.gameObject != this.gameObject){
 						//Get Enemy throw
-						ThrowZombie enemyThrow = gameObject.GetComponentInParent<ThrowZombie>();
+						ThrowZombie enemyThrow = enemy.GetComponentInParent<ThrowZombie>();
 						//Get Enemy zombie
-						EnemyZombie enemyZombie = gameObject.GetComponentInParent<EnemyZombie>();
+						EnemyZombie enemyZombie = enemy.GetComponentInParent<EnemyZombie>();
 						//Check to pickup a throw zombie
 						if(enemyThrow != null){
 							Debug.Log("atack throw");
@@ -774,9 +774,9 @@ public class EnemyZombie : MonoBehaviour {
 							
 							if (enemyCollisions != null && enemyCollisions.Length > 0 && m_enemyAggr == true) {
 								for (int i = 0; i < enemyCollisions.Length; i++) {					
-									GameObject gameObject = enemyCollisions[i].gameObject;
-									if(gameObject != null){
-										EnemyHealth _enemyHealth = gameObject.GetComponentInParent<EnemyHealth>();
+									GameObject enemy = enemyCollisions[i].gameObject;
+									if(enemy != null){
+										EnemyHealth _enemyHealth = enemy.GetComponentInParent<EnemyHealth>();
 										if(_enemyHealth != null && _enemyHealth.gameObject != this.gameObject){
 												isNearEnemy = true;
 												//Set running animation to false

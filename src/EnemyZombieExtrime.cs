@@ -235,8 +235,8 @@ public class EnemyZombieExtrime : MonoBehaviour {
 						}
 					}
 					
-					Vector3 localRot = new Vector3(this.transform.position.x,this.transform.position.y+yOffset,this.transform.position.z+zOffset);
-					myAnim.SetLookAtPosition(localRot);
+					Vector3 lookPosition = new Vector3(this.transform.position.x,this.transform.position.y+yOffset,this.transform.position.z+zOffset);
+					myAnim.SetLookAtPosition(lookPosition);
 					
 					countTime+=Time.deltaTime;
 					newHit = false;
@@ -336,15 +336,15 @@ public class EnemyZombieExtrime : MonoBehaviour {
 		
 		facingDirection();
 		
-		Quaternion lookAtPosition;
+		Quaternion rotation;
 		if (!facingRight) {
-			lookAtPosition = Quaternion.Euler(0f,0f, 0f);
+			rotation = Quaternion.Euler(0f,0f, 0f);
 		} else {
-			lookAtPosition = Quaternion.Euler(0f,180f, 0f);
+			rotation = Quaternion.Euler(0f,180f, 0f);
 		}
 		
 		if (hitPosition[indexParticles]!=null) {
-			m_bulletManager.blood1Instantiate(hitPosition[indexParticles],lookAtPosition);
+			m_bulletManager.blood1Instantiate(hitPosition[indexParticles],rotation);
 		}
 		if (m_saveDataObj!=null) {
 			m_saveDataObj.m_headShot++;
@@ -372,10 +372,10 @@ public class EnemyZombieExtrime : MonoBehaviour {
 		float minD = -1f;
 		int tempIndex = 0;
 		for (int i=0;i<hitPosition.Length;i++) {
-			float dd = Mathf.Abs(hitPosition[i].position.y-y);
+			float currentDist = Mathf.Abs(hitPosition[i].position.y-y);
 			
-			if (minD>dd || minD<0) {
-				minD = dd;
+			if (minD>currentDist || minD<0) {
+				minD = currentDist;
 				tempIndex = i;
 			}
 		}
@@ -386,17 +386,17 @@ public class EnemyZombieExtrime : MonoBehaviour {
 	public void hitBody(float y) {
 		//hit start
 		facingDirection();
-		Quaternion lookAtPosition;
+		Quaternion rotation;
 		
 		if (!facingRight) {
-			lookAtPosition = Quaternion.Euler(0f,-90f, 0f);
+			rotation = Quaternion.Euler(0f,-90f, 0f);
 		} else {
-			lookAtPosition = Quaternion.Euler(0f,90f, 0f);
+			rotation = Quaternion.Euler(0f,90f, 0f);
 		}
 		
 		int indexParticles = calculateDistanceHit(y);
 		if (hitPosition[indexParticles]!=null) {
-			m_bulletManager.blood2Instantiate(hitPosition[indexParticles],lookAtPosition);
+			m_bulletManager.blood2Instantiate(hitPosition[indexParticles],rotation);
 		}
 		if (m_saveDataObj!=null) {
 			m_saveDataObj.m_bodyShot++;
@@ -421,17 +421,17 @@ public class EnemyZombieExtrime : MonoBehaviour {
 		//hit start
 		facingDirection();
 		
-		Quaternion lookAtPosition;
+		Quaternion rotation;
 		if (!facingRight) {
-			lookAtPosition = Quaternion.Euler(0f,0f, 0f);
+			rotation = Quaternion.Euler(0f,0f, 0f);
 		} else {
-			lookAtPosition = Quaternion.Euler(0f,180f, 0f);
+			rotation = Quaternion.Euler(0f,180f, 0f);
 		}
 		
 		
 		int indexParticles = calculateDistanceHit(y);
 		if (hitPosition[indexParticles]!=null) {
-			m_bulletManager.blood3Instantiate(hitPosition[indexParticles],lookAtPosition);
+			m_bulletManager.blood3Instantiate(hitPosition[indexParticles],rotation);
 		}
 		if (m_saveDataObj!=null) {
 			m_saveDataObj.m_legShot++;
@@ -730,10 +730,10 @@ public class EnemyZombieExtrime : MonoBehaviour {
 								playerCollisions = Physics.OverlapSphere(m_playerSensore.position,m_playerCheckRadius,m_layerPlayer);
 							}
 							
-							bool backStart = false;
+							bool isNearEnemy = false;
 							
 							// When hostile to enemies, any other EnemyHealth in reach starts the
-							// attack, and backStart keeps the player branch below from also
+							// attack, and isNearEnemy keeps the player branch below from also
 							// firing.
 							if (m_enemyAggr) {
 								enemyCollisions = Physics.OverlapSphere(m_playerSensore.position,m_playerCheckRadius,m_enemyLayer);
@@ -743,7 +743,7 @@ public class EnemyZombieExtrime : MonoBehaviour {
 										if (gameObj!=null) {
 											EnemyHealth eHealth = gameObj.GetComponentInParent<EnemyHealth>();
 											if (eHealth!=null && eHealth.gameObject!=gameObject) {
-												backStart = true;
+												isNearEnemy = true;
 												running = false;
 												myAnim.applyRootMotion = true;
 												m_beside = true;
@@ -755,7 +755,7 @@ public class EnemyZombieExtrime : MonoBehaviour {
 									}
 								}
 							}
-							if (playerCollisions!=null &&playerCollisions.Length>0 && !backStart) {
+							if (playerCollisions!=null &&playerCollisions.Length>0 && !isNearEnemy) {
 								
 								running = false;
 								myAnim.applyRootMotion = true;
@@ -763,7 +763,7 @@ public class EnemyZombieExtrime : MonoBehaviour {
 								myAnim.SetBool("beside", true);
 								myAnim.SetBool("detected", false);
 								myAnim.SetTrigger("Atack");
-							} else if (!backStart){
+							} else if (!isNearEnemy){
 								// Leaving the beside state sets the zombie straight back into a
 								// run at runSpeed and starts the after-attack delay.
 								if (myAnim.GetBool("beside")) {

@@ -221,7 +221,7 @@ public class HammerZombie: EnemyZombie {
                     playerCollisions = Physics.OverlapSphere(m_playerSensore.position, m_playerCheckRadius, m_layerPlayer);
                     enemyCollisions = Physics.OverlapSphere(m_playerSensore.position, m_playerCheckRadius, m_enemyLayer);
 
-                    bool enemyLock = false;
+                    bool isNearEnemy = false;
                     if (enemyCollisions.Length > 0 && m_enemyAggr) {
                         for(int i = 0; i < enemyCollisions.Length; i++) {
                             GameObject _gameobject = enemyCollisions[i].gameObject;
@@ -230,7 +230,7 @@ public class HammerZombie: EnemyZombie {
                                 // GetComponentInParent can find this zombie's own health, so that
                                 // result is skipped.
                                 if (_health != null && _health.gameObject != this.gameObject) {
-                                    enemyLock = true;
+                                    isNearEnemy = true;
                                     Debug.Log("other enemy test");
                                     running = false;
                                     myAnim.applyRootMotion = true;
@@ -243,7 +243,7 @@ public class HammerZombie: EnemyZombie {
                             
                         }
                     }
-                    if (playerCollisions.Length > 0 && !enemyLock) {
+                    if (playerCollisions.Length > 0 && !isNearEnemy) {
                         
                         running = false;
                         myAnim.applyRootMotion = true;
@@ -255,7 +255,7 @@ public class HammerZombie: EnemyZombie {
                         // Melee on a player sets the throw count to 3.
                         m_countTrhow = 3;
                     }
-                    else if (!enemyLock) {
+                    else if (!isNearEnemy) {
                         Debug.Log("beside false!!!");
                         myAnim.SetBool("beside",false); 
                     }

@@ -136,29 +136,29 @@ public class Jason2EnemyZombie : MonoBehaviour
             return;
         }
 
-        Transform detTrans = null;
+        Transform target = null;
         if (detectedTarget != null)
         {
-            detTrans = detectedTarget;
+            target = detectedTarget;
         }
         else if (detectedPlayer != null)
         {
-            detTrans = detectedPlayer;
+            target = detectedPlayer;
         }
         else if (FindObjectOfType<playerController>() != null)
         {
             detectedPlayer = FindObjectOfType<playerController>().transform;
-            detTrans = detectedPlayer;
+            target = detectedPlayer;
         }
 
         if (!m_fallingDown)
         {
             if (Detected && !m_offIK)
             {
-                if (detTrans != null)
+                if (target != null)
                 {
                     // Aim one unit above the target's pivot, roughly chest height.
-                    Vector3 trans = new Vector3(detTrans.position.x, detTrans.position.y + 1f, detTrans.position.z);
+                    Vector3 pos = new Vector3(target.position.x, target.position.y + 1f, target.position.z);
                     if (!m_beside)
                     {
                         // For hitTime after a hit, the hands reach at half weight; after that they
@@ -166,18 +166,18 @@ public class Jason2EnemyZombie : MonoBehaviour
                         if (hitTime < countTime)
                         {
                             myAnim.SetIKPositionWeight(AvatarIKGoal.RightHand, 1f);
-                            myAnim.SetIKPosition(AvatarIKGoal.RightHand, trans);
+                            myAnim.SetIKPosition(AvatarIKGoal.RightHand, pos);
 
                             myAnim.SetIKPositionWeight(AvatarIKGoal.LeftHand, 1f);
-                            myAnim.SetIKPosition(AvatarIKGoal.LeftHand, trans);
+                            myAnim.SetIKPosition(AvatarIKGoal.LeftHand, pos);
                         }
                         else if (hitTime > countTime)
                         {
                             myAnim.SetIKPositionWeight(AvatarIKGoal.RightHand, 0.5f);
-                            myAnim.SetIKPosition(AvatarIKGoal.RightHand, trans);
+                            myAnim.SetIKPosition(AvatarIKGoal.RightHand, pos);
 
                             myAnim.SetIKPositionWeight(AvatarIKGoal.LeftHand, 0.5f);
-                            myAnim.SetIKPosition(AvatarIKGoal.LeftHand, trans);
+                            myAnim.SetIKPosition(AvatarIKGoal.LeftHand, pos);
                         }
                     }
                     if (hitTime > countTime)
@@ -229,13 +229,13 @@ public class Jason2EnemyZombie : MonoBehaviour
                             {
                                 // Head hits look 20 to 50 up and 10 to 39 sideways, a sharp snap.
                                 // Body hits use small offsets of about 1 to 5.
-                                yOffset = UnityEngine.Random.RandomRange(20, 50);
-                                zOffset = UnityEngine.Random.Range(10, 40);
+                                yOffset = Random.RandomRange(20, 50);
+                                zOffset = Random.Range(10, 40);
                             }
                             if (m_hitPart == 2)
                             {
-                                yOffset = UnityEngine.Random.RandomRange(1, 5);
-                                zOffset = UnityEngine.Random.Range(1, 5);
+                                yOffset = Random.RandomRange(1, 5);
+                                zOffset = Random.Range(1, 5);
                             }
                             // Same 4 in 10 chance as in Start, here to send the look to the other
                             // side.
@@ -682,7 +682,7 @@ public class Jason2EnemyZombie : MonoBehaviour
                             playerCollisions = Physics.OverlapSphere(m_playerSensore.position, m_playerCheckRadius, m_layerPlayer);
                             enemyCollisions = Physics.OverlapSphere(m_playerSensore.position, m_playerCheckRadius, m_enemyLayer);
 
-                            bool atecSogo = false;
+                            bool isNearEnemy = false;
                             if (enemyCollisions.Length > 0)
                             {
                                 if (m_enemyAggr)
@@ -701,7 +701,7 @@ public class Jason2EnemyZombie : MonoBehaviour
                                                     // Another enemy in reach takes priority over the
                                                     // player, so an aggressive zombie does not switch to
                                                     // a player standing next to it.
-                                                    atecSogo = true;
+                                                    isNearEnemy = true;
                                                     running = false;
                                                     myAnim.applyRootMotion = true;
                                                     m_beside = true;
@@ -716,7 +716,7 @@ public class Jason2EnemyZombie : MonoBehaviour
                                 }
                             }
 
-                            if (playerCollisions.Length > 0 && !atecSogo)//test for atack
+                            if (playerCollisions.Length > 0 && !isNearEnemy)//test for atack
                             {
                                 running = false;
                                 myAnim.applyRootMotion = true;
@@ -725,7 +725,7 @@ public class Jason2EnemyZombie : MonoBehaviour
                                 myAnim.SetBool("detected", false);
                                 myAnim.SetTrigger("Atack");
                             }
-                            else if(!atecSogo)
+                            else if(!isNearEnemy)
                             {
                                 // On leaving attack range the zombie runs straight away and starts
                                 // the after-attack delay, which keeps OnTriggerExit from dropping

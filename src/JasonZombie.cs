@@ -89,7 +89,7 @@ public class JasonZombie : EnemyZombie
     {
         // Hand and head IK are switched off for this variant.
         m_offIK = true;
-        bool test = false;
+        bool attacking = false;
         if (myAnim == null)
         {
             myAnim = GetComponent<Animator>();
@@ -195,14 +195,14 @@ public class JasonZombie : EnemyZombie
                 }
                 // Throughout the attack state, root motion moves the body; at all other times
                 // velocity does.
-                test = JasonTestAtack();
-                if (!test)
+                attacking = JasonTestAtack();
+                if (!attacking)
                 {
                     myAnim.applyRootMotion = false;
                 }
                 if (facingRight)
                 {
-                    if (!test)
+                    if (!attacking)
                     {
                         if (!m_beside)
                         {
@@ -221,7 +221,7 @@ public class JasonZombie : EnemyZombie
                 }
                 else
                 {
-                    if (!test)
+                    if (!attacking)
                     {
 
                         if (!m_beside)

@@ -160,7 +160,7 @@ public class ThrowZombie : EnemyZombie {
 
                     playerCollisions = Physics.OverlapSphere(m_playerSensore.position, m_playerCheckRadius, m_layerPlayer);
                     enemyCollisions = Physics.OverlapSphere(m_playerSensore.position, m_playerCheckRadius, m_enemyLayer);
-                    bool testEnemy = false;
+                    bool isNearEnemy = false;
                     // Another enemy in reach is a melee target only while aggravated. Comparing
                     // EnemyHealth owners leaves this zombie's own colliders out.
                     if (enemyCollisions.Length > 0 && m_enemyAggr) {
@@ -170,7 +170,7 @@ public class ThrowZombie : EnemyZombie {
                                 EnemyHealth enemyHealth = other.GetComponentInParent<EnemyHealth>();
                                 if (enemyHealth != null) {
                                     if (enemyHealth.gameObject != gameObject) {
-                                        testEnemy = true;
+                                        isNearEnemy = true;
                                         Debug.Log("other enemy test");
                                         running = false;
                                         myAnim.applyRootMotion = true;
@@ -187,7 +187,7 @@ public class ThrowZombie : EnemyZombie {
 
                     // Player in reach with no enemy to hit: switch to melee. Setting the count to
                     // 3 ends throwing for this engagement.
-                    if (playerCollisions.Length > 0 && !testEnemy) {
+                    if (playerCollisions.Length > 0 && !isNearEnemy) {
                         m_cleaverRight.SetActive(true);
                         m_cleverLeft.SetActive(true);
                         running = false;

@@ -191,36 +191,36 @@ public class playerController : MonoBehaviour
         // overlapping collider counts.
         if (m_enterEnemyTag)
         {
-            Collider[] g1 = Physics.OverlapSphere(groundCheck.position, groundCheckRadius, m_enemyBodyLayer);
-            if (g1.Length > 0)
+            Collider[] enemyBodies = Physics.OverlapSphere(groundCheck.position, groundCheckRadius, m_enemyBodyLayer);
+            if (enemyBodies.Length > 0)
             {
-                if (g1[0].gameObject != null)
+                if (enemyBodies[0].gameObject != null)
                 {
                     if (myRb.velocity.y < 0)
                     {
                         m_enterEnemyTag = false;
-                        EnemyZombie[] hit = g1[0].GetComponentsInParent<EnemyZombie>();
-                        if (hit != null)
+                        EnemyZombie[] zombies = enemyBodies[0].GetComponentsInParent<EnemyZombie>();
+                        if (zombies != null)
                         {
-                            if (hit.Length > 0)
+                            if (zombies.Length > 0)
                             {
-                                hit[0].m_fallDown = true;
+                                zombies[0].m_fallDown = true;
                             }
                         }
-                        EnemyZombieExtrime[] hit1 = g1[0].GetComponentsInParent<EnemyZombieExtrime>();
-                        if (hit1 != null)
+                        EnemyZombieExtrime[] extremeZombies = enemyBodies[0].GetComponentsInParent<EnemyZombieExtrime>();
+                        if (extremeZombies != null)
                         {
-                            if (hit1.Length > 0)
+                            if (extremeZombies.Length > 0)
                             {
-                                hit1[0].m_fallDown = true;
+                                extremeZombies[0].m_fallDown = true;
                             }
                         }
-                        Jason2EnemyZombie[] hit2 = g1[0].GetComponentsInParent<Jason2EnemyZombie>();
-                        if (hit2 != null)
+                        Jason2EnemyZombie[] jason2Zombies = enemyBodies[0].GetComponentsInParent<Jason2EnemyZombie>();
+                        if (jason2Zombies != null)
                         {
-                            if (hit2.Length > 0)
+                            if (jason2Zombies.Length > 0)
                             {
-                                hit2[0].m_fallDown = true;
+                                jason2Zombies[0].m_fallDown = true;
                             }
                         }
                     }
@@ -239,22 +239,22 @@ public class playerController : MonoBehaviour
         {
             if (m_enemyCollisions[i].gameObject.name.Equals("BodyHeat") || m_enemyCollisions[i].gameObject.name.Equals("HeadHit"))
             {
-                EnemyZombie m_enemyZombie = m_enemyCollisions[i].gameObject.GetComponentInParent<EnemyZombie>();
-                if (m_enemyZombie != null)
+                EnemyZombie enemyZombie = m_enemyCollisions[i].gameObject.GetComponentInParent<EnemyZombie>();
+                if (enemyZombie != null)
                 {
-                    m_enemyZombie.hitMelee();
+                    enemyZombie.hitMelee();
                     break;
                 }
-                EnemyZombieExtrime m_enemyZombieExtrime = m_enemyCollisions[i].gameObject.GetComponentInParent<EnemyZombieExtrime>();
-                if (m_enemyZombieExtrime != null)
+                EnemyZombieExtrime enemyZombieExtrime = m_enemyCollisions[i].gameObject.GetComponentInParent<EnemyZombieExtrime>();
+                if (enemyZombieExtrime != null)
                 {
-                    m_enemyZombieExtrime.hitMelee();
+                    enemyZombieExtrime.hitMelee();
                     break;
                 }
-                Jason2EnemyZombie m_jason2EnemyZombie = m_enemyCollisions[i].gameObject.GetComponentInParent<Jason2EnemyZombie>();
-                if (m_jason2EnemyZombie != null)
+                Jason2EnemyZombie jason2EnemyZombie = m_enemyCollisions[i].gameObject.GetComponentInParent<Jason2EnemyZombie>();
+                if (jason2EnemyZombie != null)
                 {
-                    m_jason2EnemyZombie.hitMelee();
+                    jason2EnemyZombie.hitMelee();
                     break;
                 }
             }
@@ -573,8 +573,8 @@ public class playerController : MonoBehaviour
         myAnim.SetFloat("speed", Mathf.Abs(move));
 
 
-        float move2 = Input.GetAxisRaw("Fire3");
-        myAnim.SetFloat("sneaking", move2);
+        float sneak = Input.GetAxisRaw("Fire3");
+        myAnim.SetFloat("sneaking", sneak);
 
         // runForward is 1 when moving the way the player faces, -1 when backing away, and 0 when
         // still. It picks runSpeed or backSpeed below.
@@ -670,7 +670,7 @@ public class playerController : MonoBehaviour
         // Walk speed applies when sneaking, or when moving while firing. A melee attack roots the
         // player in place. With runForward at 0 the velocity is left unchanged. Z is forced to 0
         // so movement stays in the plane.
-        if ((move2 > 0 && grounded) || (fire1 && grounded && Mathf.Abs(move) > 0))
+        if ((sneak > 0 && grounded) || (fire1 && grounded && Mathf.Abs(move) > 0))
         {
             myRb.velocity = new Vector3(move * walkSpeed, myRb.velocity.y, 0);
             fire1Melee = false;

@@ -100,25 +100,25 @@ public class weaponSnapScrolling : MonoBehaviour
     /// </summary>
     private float  calculatePositionOnScroll(int weaponModel)
     {
-        int temp_int = 0;
+        int slot = 0;
         
         if(weaponModel == 1)
         {
-            temp_int = 1;
+            slot = 1;
         }else if(weaponModel == 2 && m_playerController.m_pistol)
         {
-            temp_int = 2;
+            slot = 2;
         }else if(weaponModel == 2 && !m_playerController.m_pistol)
         {
-            temp_int = 1;
+            slot = 1;
         }else if(weaponModel == 3)
         {
-            temp_int = 0;
+            slot = 0;
         }
         
         // The step uses the axe width, so all slots are assumed to be that wide, plus the gap that
         // contentInitialize leaves between them.
-        return -1 * temp_int * (m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x + m_panOffset);
+        return -1 * slot * (m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x + m_panOffset);
         
     }
 	
@@ -136,12 +136,12 @@ public class weaponSnapScrolling : MonoBehaviour
             if(m_playerController != null)
             {
                 
-                int temp_int = m_playerController.m_weaponModel;
-                float dest_X = calculatePositionOnScroll(temp_int);
+                int weaponModel = m_playerController.m_weaponModel;
+                float dest_X = calculatePositionOnScroll(weaponModel);
                 
                 // When the weapon has not changed, any drift is snapped straight back to the
                 // target.
-                if(temp_int == m_lastWeaponModel)
+                if(weaponModel == m_lastWeaponModel)
                 {
                     if(m_contentRectTransform.anchoredPosition.x!= dest_X)
                     {
@@ -158,15 +158,15 @@ public class weaponSnapScrolling : MonoBehaviour
                 // right.
                 if(current_x > dest_X)
                 {
-                    int m =(int) Mathf.Abs(dest_X - m_contentRectTransform.anchoredPosition.x);
+                    int distance =(int) Mathf.Abs(dest_X - m_contentRectTransform.anchoredPosition.x);
                    
                     // When the content is within 20 units it snaps to the target and records the
                     // new weapon. It also snaps when it is more than two slot widths off, such as
                     // after a relayout, instead of crawling there.
-                    if(m < 20 || m > (m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x + m_panOffset)*2)
+                    if(distance < 20 || distance > (m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x + m_panOffset)*2)
                     {
                         m_contentRectTransform.anchoredPosition = new Vector2(dest_X,0);
-                        m_lastWeaponModel = temp_int;
+                        m_lastWeaponModel = weaponModel;
                     }
                     else
                     {
@@ -177,12 +177,12 @@ public class weaponSnapScrolling : MonoBehaviour
                 
                 }else if(current_x < dest_X)
                 {
-                    int k =(int) Mathf.Abs(dest_X - m_contentRectTransform.anchoredPosition.x);
+                    int distance =(int) Mathf.Abs(dest_X - m_contentRectTransform.anchoredPosition.x);
                    
-                    if(k < 20 || k > (m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x + m_panOffset)*2)
+                    if(distance < 20 || distance > (m_instantiateAxe.GetComponent<RectTransform>().sizeDelta.x + m_panOffset)*2)
                     {
                         m_contentRectTransform.anchoredPosition = new Vector2(dest_X,0);
-                        m_lastWeaponModel = temp_int;
+                        m_lastWeaponModel = weaponModel;
                     }
                     else
                     {
