@@ -35,7 +35,7 @@ public class shootBullet : MonoBehaviour
         {
         }
 
-        Debug.DrawRay(transform.position, transform.forward * 25, Color.red);
+        Debug.DrawRay(transform.position, transform.forward * max_range, Color.red);
     }
     /// <summary>
     /// The line is set once, at Awake, from the transform and fields at that moment. Its end point
