@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs X1 to X7: bullets and effects, and the small parts.
+/// Bullets and effects, and the small parts.
 /// </summary>
 public class EffectTests
 {

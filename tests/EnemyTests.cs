@@ -4,7 +4,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs E1 to E10: the zombies, their hit zones, health and projectiles.
+/// The zombies, their hit zones, health and projectiles.
 /// </summary>
 public class EnemyTests
 {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs L1 to L3: leaving a level, the boss doors and the continue block.
+/// Leaving a level, the boss doors and the continue block.
 /// </summary>
 public class LevelTests
 {

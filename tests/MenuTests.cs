@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs M1 to M7: the menu scene with its kept service objects.
+/// The menu scene with its kept service objects.
 /// </summary>
 public class MenuTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs P1 to P14: the player, its weapons and its HUD.
+/// The player, its weapons and its HUD.
 /// </summary>
 public class PlayerTests
 {
